@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using PelriRia.Tools;
+using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace XlDiffLib

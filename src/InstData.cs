@@ -8,14 +8,6 @@ using XlDiffLib.Properties;
 
 namespace XlDiffLib
 {
-	public struct ActiveExcelWorkbook
-	{
-		public Excel.Workbook Wkb;
-		public string Dir;
-		public string Name;
-		public string FullName;
-	}
-
 	/// <summary>
 	/// Process-wide state: the shared Excel instance, the two workbooks being compared and the
 	/// product settings. The static constructor loads the settings and reads the bitness once,

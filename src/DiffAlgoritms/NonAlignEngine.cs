@@ -3,7 +3,6 @@ namespace XlDiffLib.DiffAlgoritms
     using System.Collections.Generic;
     using XlDiffLib.DifferenceEngine;
     using XlDiffLib.Processing;
-    using XlDiffLib.Processing.XlAligner;
 
     /// <summary>
     /// Pairs rows strictly by position: the nth left row meets the nth right row. Extra rows of the
@@ -11,7 +10,7 @@ namespace XlDiffLib.DiffAlgoritms
     /// </summary>
     internal class NonAlignEngine
     {
-        public NonAlignEngine(LinkedList<WinDiff.LineVal> leftWDLines, LinkedList<WinDiff.LineVal> rightWDLines, WritePairDelegate WritePair)
+        public NonAlignEngine(LinkedList<WinDiff.LineVal> leftWDLines, LinkedList<WinDiff.LineVal> rightWDLines, XlAligner.WritePairDelegate WritePair)
         {
             LinkedListNode<WinDiff.LineVal> xln = leftWDLines.First;
             LinkedListNode<WinDiff.LineVal> yln = rightWDLines.First;

@@ -221,7 +221,7 @@ namespace XlDiffLib.Processing
 
 		private int GetCellHash(Excel.Range cell)
 		{
-			object value = taskOptions.MatchOpt.MatchContent == MatchOptions.MatchContentEnum.Formulas ?
+			object value = taskOptions.MatchOpt.MatchContent == MatchOptions.MatchCellContent.Formula ?
 				cell.FormulaR1C1 : cell.Value2;
 			// Empty cells hash as empty text so they match each other.
 			if (value == null)

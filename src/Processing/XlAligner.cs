@@ -37,15 +37,15 @@ namespace XlDiffLib.Processing
         {
             // With alignment off, the method setting is ignored and constructing NonAlignEngine is
             // the whole step.
-            if (alignTarget == XlDiffTypes.TaskSettings.AlignOptions.AlignTarget.Off)
+            if (alignTarget == XlDiffTypes.TaskSettings.AlignOptions.AlignTarget.None)
             {
                 new NonAlignEngine(leftWDLines, rightWDLines, WritePair);
                 return;
             }
 
-            // AlignMethod.FastImperfect uses the separate WinDiff comparer, while AlignMethod.Fast
+            // AlignMethod.WinDiff uses the separate WinDiff comparer, while AlignMethod.Fast
             // maps to DiffEngineLevel.FastImperfect below.
-            if (alignMethod == XlDiffTypes.TaskSettings.AlignOptions.AlignMethod.FastImperfect)
+            if (alignMethod == XlDiffTypes.TaskSettings.AlignOptions.AlignMethod.WinDiff)
             {
                 WinDiff.WinDiff diff = new WinDiff.WinDiff();
                 diff.Compare(leftWDLines, rightWDLines, WritePair);

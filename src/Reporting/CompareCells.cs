@@ -209,6 +209,8 @@ namespace XlDiffLib.Reporting
             // Kept for AppendReportChar, which reads the highlight settings during the alignment
             // run.
             this.taskOptions = taskOptions;
+            if (leftDocument == null || rightDocument == null)
+                return;
 
             // Headers must be written before the aligner writes any characters, and footers after
             // it finishes.

@@ -10,6 +10,7 @@ using XlDiffLib.Processing;
 using XlDiffLib.TaskSettings;
 using WinDiff;
 using PelriRia.Tools;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace XlDiffLib.Reporting
 {
@@ -84,7 +85,7 @@ namespace XlDiffLib.Reporting
             {
                 // With Formulas matching, the locale formula text is shown; otherwise the
                 // displayed text is shown.
-                if (taskOptions.MatchOpt.MatchContent == TaskSettings.FormulaRange.MatchContentOptions.Formulas)
+                if (taskOptions.MatchOpt.MatchContent == MatchOptions.MatchCellContent.Formula)
                     str = cellInfo.cell.FormulaLocal as string;
                 else
                     str = cellInfo.cell.Text as string;

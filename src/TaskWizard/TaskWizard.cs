@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using XlDiffLib;
-using XlDiffLib.Excel;
 using PelriRia.Controls.Wizard;
 using System.Xml.Serialization;
 using XlDiffLib.Licensing;
@@ -100,7 +99,7 @@ namespace XlDiffLib.TaskWizard
             // Pairs are only needed when alignment does not target everything; otherwise this page
             // is skipped as soon as it is entered.
             if (taskOptions.AlOptions.Target == 
-                XlDiffLib.TaskSettings.AlignOptions.TargetEnum.Everything)
+                XlDiffTypes.TaskSettings.AlignOptions.AlignTarget.None)
                 SkipPage(sender);
         }
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using XlDiffTypes.TaskSettings;
 
 using XlDiffLib.Tools;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace XlDiffLib.Wizard
 {

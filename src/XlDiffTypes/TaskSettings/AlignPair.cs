@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using XlDiffLib.Hash;
 using System.Xml.Serialization;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace XlDiffTypes.TaskSettings
 {    
