@@ -37,7 +37,7 @@ namespace XlDiffLib.Reporting
     public void Prepare(ExtraReportInfo reportInfo)
     {
       this.Window.webExcel.PrepareReportWindow(reportInfo);
-      this.Window.webExcel.FinalizeReport();
+      this.Window.FinalizeReport();
     }
 
     /// <summary>

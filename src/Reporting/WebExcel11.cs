@@ -114,7 +114,7 @@ namespace XlDiffLib.Reporting
 
 		public WebExcel11()
 		{
-            XlDiffLib.TaskSettings.InstData.RestoreUICulture();
+            InstData.RestoreUICulture();
 
 			InitializeComponent();
             // Events and redrawing stay off while the report is written cell by cell, so the sync
@@ -188,7 +188,7 @@ namespace XlDiffLib.Reporting
             bool addSpace = false;
             if (cellInfo.cell != null)
             {
-                if (taskOptions.MatchOpt.MatchContent == MatchContentEnum.OnlyValues)
+                if (taskOptions.MatchOpt.MatchContent == MatchOptions.MatchCellContent.Value)
                 {
                     text = cellInfo.cell.FormulaLocal as string;
                 }
@@ -329,6 +329,74 @@ namespace XlDiffLib.Reporting
             }
         }
 
+        private void ModifyCell(Microsoft.Office.Interop.Owc11.Range cell, ReportCellModify mdf)
+        {
+            if (cell != null && mdf != null)
+            {
+                if (mdf.modifyBgColor)
+                {
+                    try
+                    {
+                        // The "#RRGGBB" setting is handed on as the BGR number, as for Excel. A bad
+                        // colour string throws and the copied fill stays.
+                        System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(mdf.bgColor);
+                        cell.Interior.Color = System.Drawing.ColorTranslator.ToOle(color);
+                    }
+                    catch
+                    {
+                    }
+                }
+
+                if (mdf.modifyBorder)
+                {
+                    try
+                    {
+                        System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(mdf.borderColor);
+                        object oleColor = System.Drawing.ColorTranslator.ToOle(color);
+
+                        cell.Borders.LineStyle = mdf.xlBorderStyle;
+                        cell.Borders.Weight = mdf.xlBorderWeight;
+                        cell.Borders.Color = oleColor;
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+        }
+
+        private void ModifyHeadings(bool left, ReportPosition pos, CellInfo cellInfo, Excel.XlReferenceStyle refStyle)
+        {
+            // A cell present on the other side only has no source, and leaves the headings as
+            // they are.
+            if (cellInfo.sourceLocation == null)
+            {
+                return;
+            }
+
+            AxSpreadsheet axSpreadsheet = left ? axSpreadsheet1 : axSpreadsheet2;
+            Hashtable headRowMod = left ? leftHeadRowMod : rightHeadRowMod;
+            Hashtable headColMod = left ? leftHeadColMod : rightHeadColMod;
+
+            // Each heading is named once, by the first cell with a source written in its row or
+            // column.
+            if (!headRowMod.ContainsKey(pos.row))
+            {
+                string caption = cellInfo.sourceLocation.row.ToString();
+                axSpreadsheet.ActiveWindow.RowHeadings[pos.row].Caption = caption;
+                headRowMod.Add(pos.row, caption);
+            }
+
+            if (!headColMod.ContainsKey(pos.column))
+            {
+                string caption = (refStyle == Excel.XlReferenceStyle.xlR1C1) ?
+                    cellInfo.sourceLocation.column.ToString() :
+                    XlDiffLib.Tools.A1ColumnName.GetName(cellInfo.sourceLocation.column);
+                axSpreadsheet.ActiveWindow.ColumnHeadings[pos.column].Caption = caption;
+                headColMod.Add(pos.column, caption);
+            }
+        }
+
         public override void WriteCellsPair(ReportPosition pos, CellsPairInfo pairInfo)
         {
             this.WriteCell(true, pos, pairInfo.leftCellInfo, pairInfo.spanStatus, pairInfo.taskOptions.LeftRange.RangeRefStyle, pairInfo.taskOptions);
@@ -427,10 +495,9 @@ namespace XlDiffLib.Reporting
                 }
                 else
                 {
-                    // Without synced selections the right pane searches from the cell found for
-                    // the left one, so both panes end on the same difference.
+                    // Without synced selections SelectPair selects the found cell in both panes,
+                    // so both panes end on the same difference.
                     curPosition = GotoPrevDiff(true, byRows, curPosition);
-                    GotoPrevDiff(false, byRows, curPosition);
                 }
 
             }
