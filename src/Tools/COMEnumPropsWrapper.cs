@@ -167,13 +167,13 @@ namespace XlDiffLib.Tools
         }
 
         /// <summary>
-        /// Enumeration yields the raw collection elements, not their Member property, so it differs
-        /// from the indexer.
+        /// Enumeration yields the Member property of each element, as the indexer does.
         /// </summary>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            IEnumerable EnumObject = (IEnumerable)ComObject;
-            return EnumObject.GetEnumerator();
+            IList list = this;
+            for (int i = 0; i < list.Count; i++)
+                yield return list[i];
         }
     }
 }

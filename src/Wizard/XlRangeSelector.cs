@@ -202,6 +202,7 @@ namespace XlDiffLib.Wizard
 
             InitializeComponent();
             UpdateControlsState();
+            InstData.WorkbooksSetChanged += new EventHandler(InstData_WorkbooksSetChanged);
         }
         #endregion Public methods
 
@@ -313,7 +314,8 @@ namespace XlDiffLib.Wizard
 
         private void ReleaseActiveWorkbook()
         {
-            ActiveWorkbook.Dispose();
+            if (ActiveWorkbook != null)
+                ActiveWorkbook.Dispose();
         }
 
         private void ChooseRange_Click(object sender, EventArgs e)
@@ -530,6 +532,7 @@ namespace XlDiffLib.Wizard
                 // The workbook is released only on an explicit Dispose, not from the finalizer
                 // path.
                 ReleaseActiveWorkbook();
+                InstData.WorkbooksSetChanged -= new EventHandler(InstData_WorkbooksSetChanged);
                 components.Dispose();
             }
             base.Dispose(disposing);
