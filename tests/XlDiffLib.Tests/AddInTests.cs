@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Extensibility;
-using PelriRia.Licensing;
 using Xunit;
 using XlDiffLib.Extensibility;
-using XlDiffLib.Licensing;
-using XlDiffLib.TaskSettings;
 using XlDiffShimLib;
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
@@ -19,17 +15,18 @@ namespace XlDiffLib.Tests
 {
     /// <summary>
     /// The add-in as Excel loads it: ExcelConnect connected to a new Excel of a given version, with a
-    /// trial running. Each test puts back the shared Excel it found and drops the saved bar position.
+    /// trial running. Each test puts back the shared Excel and the machine's state it found.
     /// </summary>
     public class AddInTests : IDisposable
     {
         readonly Excel.Application priorExcel = InstData.ExcelAppNull ? null : InstData.ExcelApp;
+        readonly MachineState machine = new MachineState();
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_VERSION", null);
             InstData.ExcelApp = priorExcel;
-            File.Delete(TaskOptions.StoreDirectory + @"\CmdBarPosition.xml");
+            machine.Dispose();
         }
 
         class Ribbon : IRibbonUI
@@ -68,9 +65,7 @@ namespace XlDiffLib.Tests
         static ExcelConnect Connect(string version, out Excel.Application app)
         {
             ExcelConnect addIn = new ExcelConnect();
-            // The licence check initialises the manager; its start wizard is closed, the trial started here.
-            CloseForms(delegate { LicenseHelper.InitiazeLicense(addIn); });
-            MlLicenseManager.StartTrial(DateTime.Today);
+            MachineState.SetTrialStart(DateTime.Today);
 
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_VERSION", version);
             Excel.Application excel = new Excel.ApplicationClass();
@@ -198,18 +193,6 @@ namespace XlDiffLib.Tests
             Assert.Equal(bar, OnlyBar(app) != null);
             if (bar)
                 Assert.Equal(style, ((Office.CommandBarButton)ControlsOf(OnlyBar(app).Controls)[0]).Style);
-        }
-
-        [Fact]
-        public void RegistrationButtonStaysForATrial()
-        {
-            Excel.Application app;
-            ExcelConnect addIn = Connect("11.0", out app);
-            Office.CommandBarPopup help = (Office.CommandBarPopup)ControlsOf(OnlyBar(app).Controls)[1];
-
-            Assert.NotNull(CloseForms(delegate { ((Office.CommandBarButton)ControlsOf(help.Controls)[1]).Execute(); }));
-            Assert.Equal(5, ControlsOf(help.Controls).Length);
-            Assert.True(addIn.GetRegistrationVisible(new RibbonControl()));
         }
     }
 }

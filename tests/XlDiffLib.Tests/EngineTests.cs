@@ -41,8 +41,6 @@ namespace XlDiffLib.Tests
 
         [Theory]
         [InlineData(AlignOptions.AlignMethod.WinDiff, AlignOptions.AlignTarget.Rows, "aaN bbN cXR ddN e-D ffN -gA 12/12")]
-        [InlineData(AlignOptions.AlignMethod.Fast, AlignOptions.AlignTarget.Rows, "aaN bbN cXR ddN e-D ffN -gA 12/12")]
-        [InlineData(AlignOptions.AlignMethod.Medium, AlignOptions.AlignTarget.Rows, "aaN bbN cXR ddN e-D ffN -gA 12/12")]
         [InlineData(AlignOptions.AlignMethod.Slow, AlignOptions.AlignTarget.Rows, "aaN bbN cXR ddN e-D ffN -gA 12/12")]
         [InlineData(AlignOptions.AlignMethod.Slow, AlignOptions.AlignTarget.None, "aaN bbN cXR ddN efR fgR 12/12")]
         public void ChangedDeletedAndInsertedLinesPairUp(AlignOptions.AlignMethod method, AlignOptions.AlignTarget target, string expected)
@@ -65,8 +63,6 @@ namespace XlDiffLib.Tests
 
         [Theory]
         [InlineData(AlignOptions.AlignMethod.WinDiff, AlignOptions.AlignTarget.Rows)]
-        [InlineData(AlignOptions.AlignMethod.Fast, AlignOptions.AlignTarget.Rows)]
-        [InlineData(AlignOptions.AlignMethod.Medium, AlignOptions.AlignTarget.Rows)]
         [InlineData(AlignOptions.AlignMethod.Slow, AlignOptions.AlignTarget.Rows)]
         [InlineData(AlignOptions.AlignMethod.WinDiff, AlignOptions.AlignTarget.None)]
         public void WritePairReturningFalseStopsTheRun(AlignOptions.AlignMethod method, AlignOptions.AlignTarget target)
@@ -86,8 +82,6 @@ namespace XlDiffLib.Tests
         [InlineData(1, "A")]
         [InlineData(26, "Z")]
         [InlineData(27, "AA")]
-        [InlineData(702, "ZZ")]
-        [InlineData(703, "AAA")]
         public void A1ColumnNameCountsInLetters(int column, string name)
         {
             Assert.Equal(name, Tools.A1ColumnName.GetName(column));

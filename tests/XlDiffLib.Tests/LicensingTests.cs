@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using PelriRia.Dialogs;
 using PelriRia.Licensing;
 using Xunit;
@@ -12,25 +12,21 @@ using XlDiffLib.Licensing;
 namespace XlDiffLib.Tests
 {
     /// <summary>
-    /// The licence check as the add-in runs it, from a machine with no trial recorded; the language
-    /// and the trial each test leaves are put back.
+    /// The licence check as the add-in runs it, from a machine with no trial recorded; the trial
+    /// and the language each test found are put back.
     /// </summary>
     public class LicensingTests : IDisposable
     {
-        readonly CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
-        readonly string savedLanguage = InstData.productSettings.cultureInfo;
+        readonly MachineState machine = new MachineState();
 
         public LicensingTests()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(MlLicenseManager.KeyPath, false);
+            MachineState.SetTrialStart(null);
         }
 
         public void Dispose()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(MlLicenseManager.KeyPath, false);
-            Thread.CurrentThread.CurrentUICulture = uiCulture;
-            InstData.productSettings.cultureInfo = savedLanguage;
-            InstData.productSettings.Save();
+            machine.Dispose();
         }
 
         static void Click(Form form, string name)
@@ -110,11 +106,11 @@ namespace XlDiffLib.Tests
             Assert.False(loaded);
             Assert.Null(MlLicenseManager.LoadLicense());
 
-            MlLicenseManager.StartTrial(DateTime.Today.AddDays(-20));
+            MachineState.SetTrialStart(DateTime.Today.AddDays(-20));
             Assert.Null(Answered(delegate { loaded = LicenseHelper.InitiazeLicense(addIn); }, "cancelButton"));
             Assert.True(loaded);
 
-            MlLicenseManager.StartTrial(DateTime.Today.AddDays(-21));
+            MachineState.SetTrialStart(DateTime.Today.AddDays(-21));
             Assert.IsType<EndTrialWizard>(Answered(delegate { loaded = LicenseHelper.InitiazeLicense(addIn); }, "finishButton"));
             Assert.False(loaded);
         }
@@ -122,9 +118,11 @@ namespace XlDiffLib.Tests
         [Fact]
         public void Job13_RegistrationFromTheRibbonIsRefusedByTheLicenceServer()
         {
+            // The ribbon's handler takes the saved language.
+            InstData.productSettings.cultureInfo = "en";
             ExcelConnect addIn = new ExcelConnect();
-            Answered(delegate { LicenseHelper.InitiazeLicense(addIn); }, "cancelButton");
-            MlLicenseManager.StartTrial(DateTime.Today);
+            MachineState.SetTrialStart(DateTime.Today);
+            LicenseHelper.InitiazeLicense(addIn);
 
             Form dialog = null;
             string refusal = null;
@@ -140,8 +138,8 @@ namespace XlDiffLib.Tests
                     form.BeginInvoke(new MethodInvoker(delegate { Click(form, "register"); }));
                     return false;
                 }
-                // The licence server's answer, shown over the dialog.
-                refusal = form.Text;
+                // The licence server's answer, shown over the dialog in Mono's message box.
+                refusal = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 form.Close();
                 dialog.BeginInvoke(new MethodInvoker(dialog.Close));
                 return true;
@@ -151,7 +149,7 @@ namespace XlDiffLib.Tests
             }
 
             Assert.NotNull(dialog);
-            Assert.Equal(dialog.Text, refusal);
+            Assert.Equal("The licence server refused the registration key: it is not valid for this product.", refusal);
             Assert.Equal(LicenseType.TRIAL, MlLicenseManager.LoadLicense().LicenseType);
             Assert.True(addIn.GetRegistrationVisible(null));
         }

@@ -1,7 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using ClosedXML.Excel;
+using Microsoft.Win32;
+using PelriRia.Licensing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -68,6 +71,94 @@ namespace XlDiffLib.Tests
             };
             timer.Start();
             return timer;
+        }
+    }
+
+    /// <summary>
+    /// What a test may change on the machine, kept as found: the trial record, the language, and the
+    /// settings folder, pointed at a temporary one meanwhile. Dispose puts it all back.
+    /// </summary>
+    public class MachineState : IDisposable
+    {
+        /// <summary>The trial record's value: named after the product GUID, holding the start date.</summary>
+        const string TrialValue = "{4E03BEA2-6CAE-486D-81A6-1BA9A898B0C6}";
+        readonly SavedValue trial = new SavedValue(MlLicenseManager.KeyPath, TrialValue);
+        readonly SavedValue language = new SavedValue(@"Software\PelriRia Ltd\Compare Spreadsheets for Excel\ProductSettings", "Language");
+        readonly string cultureInfo = XlDiffLib.InstData.productSettings.cultureInfo;
+        readonly CultureInfo uiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+        readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly string dir = Path.Combine(Path.GetTempPath(), "xldiff-" + Guid.NewGuid().ToString("N"));
+
+        public MachineState()
+        {
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+        }
+
+        /// <summary>Writes the trial record as the start wizard would have on that day; null removes it.</summary>
+        public static void SetTrialStart(DateTime? start)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MlLicenseManager.KeyPath))
+            {
+                if (start == null)
+                    key.DeleteValue(TrialValue, false);
+                else
+                    key.SetValue(TrialValue, start.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            }
+        }
+
+        public void Dispose()
+        {
+            trial.PutBack();
+            language.PutBack();
+            XlDiffLib.InstData.productSettings.cultureInfo = cultureInfo;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = uiCulture;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>A registry value of the current user as found, and the outermost key of its path that was missing.</summary>
+        class SavedValue
+        {
+            readonly string keyPath, name, missingKey;
+            readonly object value;
+
+            public SavedValue(string keyPath, string name)
+            {
+                this.keyPath = keyPath;
+                this.name = name;
+                string path = null;
+                foreach (string part in keyPath.Split('\\'))
+                {
+                    path = path == null ? part : path + "\\" + part;
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
+                    {
+                        if (key == null)
+                        {
+                            missingKey = path;
+                            return;
+                        }
+                        if (path == keyPath)
+                            value = key.GetValue(name);
+                    }
+                }
+            }
+
+            public void PutBack()
+            {
+                if (missingKey != null)
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(missingKey, false);
+                    return;
+                }
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath))
+                {
+                    if (value == null)
+                        key.DeleteValue(name, false);
+                    else
+                        key.SetValue(name, value);
+                }
+            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using XlDiffLib.TaskSettings;
@@ -10,10 +9,16 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace XlDiffLib.Tests
 {
-    public class WizardTests
+    public class WizardTests : IDisposable
     {
+        readonly MachineState machine = new MachineState();
         static readonly string Left = TestKit.NewWorkbook("Data", new object[] { "id", "name" }, new object[] { 1, "one" }, new object[] { 2, "two" });
         static readonly string Right = TestKit.NewWorkbook("Data", new object[] { "id", "name" }, new object[] { 1, "One" }, new object[] { 3, "three" });
+
+        public void Dispose()
+        {
+            machine.Dispose();
+        }
 
         static T Find<T>(Control parent, string name) where T : Control
         {
@@ -85,24 +90,15 @@ namespace XlDiffLib.Tests
         [Fact]
         public void SavedLanguageIsAppliedAtTheNextStart()
         {
-            CultureInfo before = Thread.CurrentThread.CurrentUICulture;
             // The restart notice is answered like a user would.
             TestKit.Answer(delegate (Form form) { form.Close(); return true; });
             InstData.ChangeLanguage(new CultureInfo("ru"));
-            try
+            // The next start reads the settings anew.
+            InstData.productSettings = ProductSettings.Load();
+            using (TaskWizard.TaskWizard wizard = new TaskWizard.TaskWizard())
             {
-                // The next start reads the settings anew.
-                InstData.productSettings = ProductSettings.Load();
-                using (TaskWizard.TaskWizard wizard = new TaskWizard.TaskWizard())
-                {
-                    Assert.Equal("Больше не показывать эту страницу", Find<CheckBox>(wizard, "skipFirstStep").Text);
-                    Assert.Equal("Левый диапазон", Find<XlRangeSelector>(wizard, "leftRangeSelector").RangeName);
-                }
-            }
-            finally
-            {
-                InstData.ChangeLanguage(new CultureInfo("en"), false);
-                Thread.CurrentThread.CurrentUICulture = before;
+                Assert.Equal("Больше не показывать эту страницу", Find<CheckBox>(wizard, "skipFirstStep").Text);
+                Assert.Equal("Левый диапазон", Find<XlRangeSelector>(wizard, "leftRangeSelector").RangeName);
             }
         }
 

@@ -50,17 +50,14 @@ namespace PelriRia.Licensing
             }
         }
 
-        /// <summary>
-        /// Starts the trial on the given day. The start wizard calls it with today; only a test
-        /// calls it with another date.
-        /// </summary>
-        public static void StartTrial(DateTime start)
+        /// <summary>Starts the trial today; the start wizard is its only caller.</summary>
+        internal static void StartTrial()
         {
             if (provider == null)
                 throw new InvalidOperationException("MlLicenseManager.Init was not called.");
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyPath))
             {
-                key.SetValue(ValueName, start.ToString(DateFormat, CultureInfo.InvariantCulture));
+                key.SetValue(ValueName, DateTime.Today.ToString(DateFormat, CultureInfo.InvariantCulture));
             }
         }
 

@@ -163,7 +163,7 @@ namespace PelriRia.TrialWizards
         /// <summary>Starts the trial today.</summary>
         protected override bool Finish()
         {
-            MlLicenseManager.StartTrial(DateTime.Today);
+            MlLicenseManager.StartTrial();
             return base.Finish();
         }
     }
