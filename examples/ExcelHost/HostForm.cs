@@ -21,6 +21,14 @@ namespace ExcelHost
     [STAThread]
     static void Main(string[] args)
     {
+      // As .NET does inside Excel: an exception that a handler lets through is shown, and the host
+      // goes on unless the dialog's Abort is chosen.
+      Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e)
+      {
+        using (ThreadExceptionDialog dialog = new ThreadExceptionDialog(e.Exception))
+          if (dialog.ShowDialog() == DialogResult.Abort)
+            Application.Exit();
+      };
       Excel.Application app = new Excel.ApplicationClass();
       foreach (string path in args)
         app.Workbooks.Open(Path.GetFullPath(path));

@@ -210,8 +210,9 @@ namespace XlDiffLib.Reporting
 
         protected void OnSelectionChanged(ReportSelectionState state, CompareCells.CellData leftData, CompareCells.CellData rightData)
         {
-            // The selection state is not used; both cells are always passed on.
-            compareCells1.ShowDifferences(leftData, rightData, taskOptions);
+            // Only a single cell on each side carries cell data to compare.
+            if (state == ReportSelectionState.Single)
+                compareCells1.ShowDifferences(leftData, rightData, taskOptions);
         }
     }
 }

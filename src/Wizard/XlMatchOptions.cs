@@ -39,9 +39,6 @@ namespace XlDiffLib.Wizard
 			}
 			set
 			{
-				// A null value gives the first-run defaults: formulas, case-sensitive.
-				if (value == null)
-					value = new MatchOptions(MatchOptions.MatchCellContent.Formula, true, false, false, false);
 				MatchContent = value.MatchContent;
 				matchCase.Checked = value.MatchCase;
 				matchComment.Checked = value.MatchComment;

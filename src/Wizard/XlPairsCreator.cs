@@ -295,9 +295,8 @@ namespace XlDiffLib.Wizard
 		private void XlPairsCreator_VisibleChanged(object sender, System.EventArgs e)
 		{
 			// Wizard is null until the control sits inside a TaskWizard, and Pairs is null until
-			// it is assigned. Without alignment the page is skipped and has no lists.
-			if ( !this.Visible || this.Wizard == null || this.Pairs == null ||
-				this.Wizard.taskOptions.AlOptions.Target == AlignOptions.AlignTarget.None)
+			// it is assigned.
+			if ( !this.Visible || this.Wizard == null || this.Pairs == null)
 				return;
 			errorProvider1.Clear();
 

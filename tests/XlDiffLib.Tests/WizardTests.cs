@@ -114,6 +114,8 @@ namespace XlDiffLib.Tests
                 Find<RadioButton>(wizard, alignButton).Checked = true;
                 Click(wizard, "nextButton");
                 Assert.Equal(pageAfterAlign, Page(wizard));
+                Click(wizard, "backButton");
+                Assert.Equal("tabPage3", Page(wizard));
             }
         }
 

@@ -32,6 +32,7 @@ namespace PelriRia.TabWizard
         private WizardResultEnum wizardResult = WizardResultEnum.NONE;
         private int direction = 1;
         private bool navigating;
+        private TabPage entering;
         private bool skipRequested;
         private bool shown;
 
@@ -95,7 +96,7 @@ namespace PelriRia.TabWizard
         protected void SkipPage(object sender)
         {
             TabPage page = sender as TabPage;
-            if (page == null || page != tabControl.SelectedTab)
+            if (page == null || page != (navigating ? entering : tabControl.SelectedTab))
                 return;
             if (navigating)
                 skipRequested = true;
@@ -168,8 +169,8 @@ namespace PelriRia.TabWizard
         }
 
         /// <summary>
-        /// Selects the page at index, going on in the same direction past every page whose Enter
-        /// asks to be skipped.
+        /// Raises the Enter of the page at index before showing it, and shows it only if it did not
+        /// ask to be skipped; else goes on in the same direction. Each visit raises Enter once.
         /// </summary>
         void MoveTo(int index, int step)
         {
@@ -180,28 +181,43 @@ namespace PelriRia.TabWizard
                 while (index >= 0 && index < tabControl.TabCount)
                 {
                     skipRequested = false;
-                    TabPage page = tabControl.TabPages[index];
-                    bool entered = false;
-                    EventHandler mark = delegate { entered = true; };
-                    page.Enter += mark;
-                    tabControl.SelectedIndex = index;
-                    // Moving the focus into the page raises its Enter; a page with nothing to
-                    // focus gets its Enter raised here.
-                    if (!page.ContainsFocus)
-                        page.SelectNextControl(null, true, true, true, false);
-                    page.Enter -= mark;
-                    if (!entered)
-                        Raise(page, "OnEnter", EventArgs.Empty);
+                    entering = tabControl.TabPages[index];
+                    Raise(entering, "OnEnter", EventArgs.Empty);
                     if (!skipRequested)
+                    {
+                        ShowPage(entering);
                         break;
+                    }
                     index += step;
                 }
             }
             finally
             {
                 navigating = false;
+                entering = null;
             }
             UpdateButtons();
+        }
+
+        /// <summary>Selects the page and moves the focus into it, with its Enter handlers held back meanwhile.</summary>
+        void ShowPage(TabPage page)
+        {
+            object key;
+            EventHandlerList list = Handlers(page, "Enter", out key);
+            Delegate enter = list == null ? null : list[key];
+            if (enter != null)
+                list.RemoveHandler(key, enter);
+            try
+            {
+                tabControl.SelectedTab = page;
+                if (!page.ContainsFocus)
+                    page.SelectNextControl(null, true, true, true, false);
+            }
+            finally
+            {
+                if (enter != null)
+                    list.AddHandler(key, enter);
+            }
         }
 
         bool ValidatePage(Control page)
@@ -232,15 +248,14 @@ namespace PelriRia.TabWizard
         static bool RaiseValidating(Control control)
         {
             CancelEventArgs e = new CancelEventArgs();
-            BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-            FieldInfo key = typeof(Control).GetField("ValidatingEvent", statics) ?? typeof(Control).GetField("EventValidating", statics);
-            PropertyInfo events = typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (key == null || events == null)
+            object key;
+            EventHandlerList list = Handlers(control, "Validating", out key);
+            if (list == null)
             {
                 Raise(control, "OnValidating", e);
                 return !e.Cancel;
             }
-            Delegate handlers = ((EventHandlerList)events.GetValue(control, null))[key.GetValue(null)];
+            Delegate handlers = list[key];
             if (handlers == null)
                 return true;
             foreach (CancelEventHandler handler in handlers.GetInvocationList())
@@ -250,6 +265,19 @@ namespace PelriRia.TabWizard
                     return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// The list that holds the control's handlers of the named event, and their key there (Mono
+        /// names the key NameEvent, .NET EventName); null when neither is found.
+        /// </summary>
+        static EventHandlerList Handlers(Control control, string name, out object key)
+        {
+            BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+            FieldInfo field = typeof(Control).GetField(name + "Event", statics) ?? typeof(Control).GetField("Event" + name, statics);
+            PropertyInfo events = typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
+            key = field == null ? null : field.GetValue(null);
+            return key == null || events == null ? null : (EventHandlerList)events.GetValue(control, null);
         }
 
         static void Raise(Control control, string method, EventArgs e)
