@@ -27,7 +27,7 @@ namespace XlDiffLib
     protected void Dispose(bool disposing)
     {
       // The disposed flag makes repeated calls do nothing.
-      if (!this.disposed)
+      if (!this.disposed && disposing)
       {
 	ReleaseWorkbook();
       }

@@ -159,7 +159,7 @@ namespace XlDiffLib.Processing
 				{
 					WritePair(leftCell, null, DiffResultSpanStatus.DeleteSource, i, count);
 				}
-				else
+				else if (rigthCell != null)
 				{
 					WritePair(null, rigthCell, DiffResultSpanStatus.AddDestination, i, count);
 				}

@@ -188,7 +188,7 @@ namespace XlDiffLib.Reporting
             bool addSpace = false;
             if (cellInfo.cell != null)
             {
-                if (taskOptions.MatchOpt.MatchContent == MatchOptions.MatchCellContent.Value)
+                if (taskOptions.MatchOpt.MatchContent == MatchOptions.MatchCellContent.Formula)
                 {
                     text = cellInfo.cell.FormulaLocal as string;
                 }

@@ -314,8 +314,9 @@ namespace XlDiffLib.Wizard
 
         private void ReleaseActiveWorkbook()
         {
-            if (ActiveWorkbook != null)
+            if ((ActiveWorkbook != null) && (ActiveWorkbook != InactiveWorkbook))
                 ActiveWorkbook.Dispose();
+            ActiveWorkbook = null;
         }
 
         private void ChooseRange_Click(object sender, EventArgs e)

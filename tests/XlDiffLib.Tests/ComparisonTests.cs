@@ -157,6 +157,20 @@ namespace XlDiffLib.Tests
         }
 
         [Fact]
+        public void AnAddedLineIsMarkedOnlyAsWideAsItsOwnRange()
+        {
+            TaskOptions options = Options(AlignOptions.AlignTarget.Rows, false);
+            Open(options,
+                new object[][] { new object[] { "a", 1, 2 }, new object[] { "b", 3, 4 } },
+                new object[][] { new object[] { "a", 1 }, new object[] { "x", 9 }, new object[] { "b", 3 } });
+
+            Run(options);
+            // Line x has two cells; the left range's third column has none there.
+            Assert.Equal(Ole(options.ReportOpt.insertedCellMd.bgColor), Cell(right, 2, 2).Interior.Color);
+            Assert.Equal(Cell(right, 9, 9).Interior.Color, Cell(right, 2, 3).Interior.Color);
+        }
+
+        [Fact]
         public void ReportIsTwoWorkbooksSideBySideWithTheRangesCopiedAndMarked()
         {
             TaskOptions options = Options(AlignOptions.AlignTarget.None, false);
@@ -249,6 +263,15 @@ namespace XlDiffLib.Tests
             Assert.Equal(signature, options.GetAlignPairsSignature());
             options.AlOptions.Target = AlignOptions.AlignTarget.Columns;
             Assert.NotEqual(signature, options.GetAlignPairsSignature());
+        }
+
+        [Fact]
+        public void PairsAreEqualOnlyWithTheSameNumbers()
+        {
+            // These two pairs have the same CRC32 hash.
+            Assert.Equal(new AlignPair(1, 1).GetHashCode(), new AlignPair(55392, 62703).GetHashCode());
+            Assert.False(new AlignPair(1, 1).Equals(new AlignPair(55392, 62703)));
+            Assert.True(new AlignPair(55392, 62703).Equals(new AlignPair(55392, 62703)));
         }
 
         [Fact]

@@ -142,5 +142,35 @@ namespace XlDiffLib.Tests
                 Assert.Equal("2,1 2,1", Click(window, "gotoLastDiff"));
             }
         }
+
+        [Fact]
+        public void PreviousWithoutSyncedSelectionsStepsOneDifferenceBack()
+        {
+            TaskOptions options = new TaskOptions();
+            CellsPairInfo[] line = new CellsPairInfo[] { Pair(options, DiffResultSpanStatus.Replace) };
+            using (DiffWindow window = WriteReport(options, line, line, line))
+            {
+                Click(window, "synchonizeSelections");
+                Click(window, "gotoLastDiff");
+                Assert.Equal("2,1 2,1", Click(window, "gotoPrevDiff"));
+            }
+        }
+
+        [Theory]
+        [InlineData(MatchOptions.MatchCellContent.Value, "4")]
+        [InlineData(MatchOptions.MatchCellContent.Formula, " =B1*2")]
+        public void PanesShowTheValuesOrTheFormulasThatWereMatched(MatchOptions.MatchCellContent content, string shown)
+        {
+            Excel.Application excel = new Excel.ApplicationClass();
+            Excel.Workbook book = excel.Workbooks.Open(TestKit.NewWorkbook("Sheet1", new object[] { "=B1*2", 2 }));
+            TaskOptions options = new TaskOptions();
+            options.MatchOpt.MatchContent = content;
+            using (DiffWindow window = WriteReport(options, new CellsPairInfo[] { new CellsPairInfo(options,
+                DiffResultSpanStatus.NoChange, Cell(book, 1, 1), new CellLocation(1, 1), Cell(book, 1, 1), new CellLocation(1, 1)) }))
+            {
+                Assert.Equal(shown, ((_Range)Pane(window, "axSpreadsheet2").ActiveSheet.Cells)[1, 1].Text);
+            }
+            excel.Quit();
+        }
     }
 }

@@ -119,6 +119,20 @@ namespace XlDiffLib.Tests
             }
         }
 
+        [Fact]
+        public void ClearingOneSideKeepsTheWorkbookBothSidesShare()
+        {
+            using (TaskWizard.TaskWizard wizard = OpenAtRanges())
+            {
+                Find<XlRangeSelector>(wizard, "leftRangeSelector").CurrentRange = new DiffRange(Left, "Data", "$A$1:$B$3", Excel.XlReferenceStyle.xlA1);
+                Find<XlRangeSelector>(wizard, "rightRangeSelector").CurrentRange = new DiffRange(Left, "Data", "$A$1:$B$3", Excel.XlReferenceStyle.xlA1);
+                Assert.Same(InstData.ActiveLeftWorkbook, InstData.ActiveRightWorkbook);
+
+                Find<XlRangeSelector>(wizard, "rightRangeSelector").CurrentRange = new DiffRange("", "", "", Excel.XlReferenceStyle.xlA1);
+                Assert.Equal("Data", ((Excel.Worksheet)InstData.ActiveLeftWorkbook.Book.Worksheets[1]).Name);
+            }
+        }
+
         [Theory]
         [InlineData(false, "", "tabPage2")]
         [InlineData(true, "", "tabPage2")]

@@ -136,7 +136,7 @@ namespace XlDiffTypes.TaskSettings
                 return false;
             }
 
-            return this.GetHashCode() == obj.GetHashCode();
+            return this.CompareTo(obj) == 0;
         }
 
         public override String ToString()
