@@ -94,7 +94,10 @@ namespace XlDiffLib.Extensibility
         {
           aMutex = Mutex.OpenExisting("PelriRiaDiffForExcel");
           if (aMutex != null)
+          {
+            aMutex.Close();
             return;
+          }
         }
         catch
         {
@@ -276,6 +279,9 @@ namespace XlDiffLib.Extensibility
 
         InvokeMemberHelper.SetPropertyInternational(button, "Mask",
                   new object[] { CustomAxHost.GetIPictureDispFromImage(bitmapMask) });
+        ic.Dispose();
+        bitmap.Dispose();
+        bitmapMask.Dispose();
       }
       catch
       {
@@ -534,6 +540,8 @@ namespace XlDiffLib.Extensibility
         System.Drawing.Bitmap bitmap = ic.ToBitmap();
 
         result = (stdole.IPictureDisp)CustomAxHost.GetIPictureDispFromImage(bitmap);
+        ic.Dispose();
+        bitmap.Dispose();
       }
       catch
       {

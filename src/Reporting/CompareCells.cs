@@ -294,7 +294,7 @@ namespace XlDiffLib.Reporting
             else if (modify.modifyBgColor)
                 res = string.Format("<span style=\"background-color: {0}\">{1}</span>",
                     modify.bgColor, text);
-            else
+            else if (modify.modifyBorder)
                 res = string.Format("<span style=\"color: {0}\">{1}</span>",
                     modify.borderColor, text);
 

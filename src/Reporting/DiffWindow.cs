@@ -211,6 +211,7 @@ namespace XlDiffLib.Reporting
         private void DiffWindow_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
         {
             PelriRia.HTMLHelp.Helper.ShowTopic(this, "cse", 211);
+            e.Cancel = true;
         }
 
 		/// <summary>

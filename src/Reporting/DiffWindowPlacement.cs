@@ -26,10 +26,10 @@ namespace XlDiffLib.Reporting {
             DiffWindowPlacement p = new DiffWindowPlacement();
 
             // RestoreBounds holds the normal-state bounds, so a maximized or minimized window
-            // saves the size it returns to.
+            // saves the size it returns to; a minimized one is saved as normal.
             p.location = diffWindow.RestoreBounds.Location;
             p.size = diffWindow.RestoreBounds.Size;
-            p.windowState = diffWindow.WindowState;
+            p.windowState = diffWindow.WindowState == FormWindowState.Minimized ? FormWindowState.Normal : diffWindow.WindowState;
             p.walkByRows = diffWindow.WalkByRows;
             p.syncViews = diffWindow.SynchronizeViews;
             p.syncSelections = diffWindow.SynchonizeSelections;

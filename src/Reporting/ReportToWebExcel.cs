@@ -47,7 +47,10 @@ namespace XlDiffLib.Reporting
     public void Display()
     {
       if (InstData.StandAlone)
+      {
         this.Window.ShowDialog();
+        this.Window.Dispose();
+      }
       else
         this.Window.Show();
     }

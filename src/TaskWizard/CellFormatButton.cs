@@ -19,6 +19,8 @@ namespace XlDiffLib.TaskWizard
             SolidBrush b = new SolidBrush(Color.Black);
 
             g.DrawString("u", f, b, loc);
+            f.Dispose();
+            b.Dispose();
         }        
     }
 }

@@ -165,6 +165,7 @@ namespace XlDiffLib.TaskWizard
 			rect = Rectangle.Inflate(rect, -4, -4);
 
 			e.Graphics.DrawRectangle(myPen, rect);
+			myPen.Dispose();
 		}
 
 		#endregion
@@ -317,6 +318,7 @@ namespace XlDiffLib.TaskWizard
 			rect = Rectangle.Inflate(rect, -4, -4);
 
 			e.Graphics.DrawRectangle(myPen, rect);
+			myPen.Dispose();
 		}
 
 		private void cellFormatButton1_Click(object sender, EventArgs e)

@@ -54,6 +54,7 @@ namespace XlDiffLib.TaskWizard
         {
             Pen p = new Pen(SystemColors.GrayText, 2);
             pe.Graphics.DrawRectangle(p, ClientRectangle);
+            p.Dispose();
             TextRenderer.DrawText(pe.Graphics, NotModifyText, SystemFonts.DefaultFont, ClientRectangle, SystemColors.GrayText);
         }
 
@@ -66,9 +67,11 @@ namespace XlDiffLib.TaskWizard
             if (cellModify.modifyBgColor)
             {
                 Color c = cellModify.BgColor;
-                pe.Graphics.FillRectangle(new SolidBrush(c),
+                SolidBrush brush = new SolidBrush(c);
+                pe.Graphics.FillRectangle(brush,
                     Rectangle.Inflate(ClientRectangle, -(int)(weight / 2.0f), 
                     -(int)(weight / 2.0f))); 
+                brush.Dispose();
             }
 
             if (cellModify.modifyBorder)
@@ -76,6 +79,7 @@ namespace XlDiffLib.TaskWizard
                 Pen p = new Pen(cellModify.BorderColor, weight);                
                 p.DashStyle = cellModify.BorderStyle;
                 pe.Graphics.DrawRectangle(p, ClientRectangle);
+                p.Dispose();
             }
 
             // Text is drawn last so it sits above the fill and the border.

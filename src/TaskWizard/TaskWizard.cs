@@ -90,6 +90,7 @@ namespace XlDiffLib.TaskWizard
             taskOptions.Save();
             XlDiffLib.Processing.Progress progress = new XlDiffLib.Processing.Progress(taskOptions);
             progress.ShowDialog();
+            progress.Dispose();
 
             return base.Finish();
         }

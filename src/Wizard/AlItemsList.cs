@@ -39,7 +39,7 @@ namespace XlDiffLib.Wizard
 
         /// <summary>
         /// xlR1C1 shows plain numbers; any other style shows column letters. Single items use
-        /// refStyle, pairs use leftRefStyle.
+        /// refStyle, pairs use leftRefStyle and rightRefStyle.
         /// </summary>
         private Excel.XlReferenceStyle refStyle    = Excel.XlReferenceStyle.xlR1C1;
         private Excel.XlReferenceStyle leftRefStyle = Excel.XlReferenceStyle.xlR1C1;
@@ -239,7 +239,7 @@ namespace XlDiffLib.Wizard
                 {
                     AlignPair pair = pairsItems[e.ItemIndex];
                     string item0 = pair.Left.ToString(leftRefStyle);
-                    string item1 = pair.Right.ToString(leftRefStyle);
+                    string item1 = pair.Right.ToString(rightRefStyle);
 
                     e.Item = new ListViewItem(item0);
                     e.Item.SubItems.Add(item0);

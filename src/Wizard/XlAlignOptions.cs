@@ -113,6 +113,7 @@ namespace XlDiffLib.Wizard {
                 alignMethod = aao.AdvAlignMethod;
                 alignCellsInWDLines = aao.AdvAlignCells;
             }
+            aao.Dispose();
         }
 	}
 }

@@ -409,7 +409,8 @@ namespace XlDiffLib.Wizard
                 if (UsedRange == null)
                     UsedRange = XlRange;
                 else
-                    DecreaseRange = true;
+                    DecreaseRange = UsedRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing) !=
+                        XlRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing);
                 sr.Sheet = UsedRange.Worksheet.Name;
                 // Only the first area is kept. A multi-area selection such as "A1:B2,D4" is
                 // reduced to its first block. Both row and column are absolute ($A$1), in the

@@ -8,14 +8,14 @@ namespace PelriRia.Tools
     public class CustomAxHost
     {
         /// <summary>
-        /// A managed picture object holding the image (OLE automation pictures are not to be had
-        /// under Mono).
+        /// A managed picture object holding a copy of the image, as an OLE picture holds its own
+        /// bitmap (OLE automation pictures are not to be had under Mono).
         /// </summary>
         public static stdole.IPictureDisp GetIPictureDispFromImage(Image image)
         {
             if (image == null)
                 return null;
-            return new PictureDisp(image);
+            return new PictureDisp(new Bitmap(image));
         }
     }
 
