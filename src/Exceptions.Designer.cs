@@ -2,7 +2,7 @@ namespace XlDiffLib {
     /// <summary>
     ///   Класс ресурсов со строгой типизацией для поиска локализованных строк и пр.
     /// </summary>
-    // Этот класс создан Ststen.Resources.Tools.StronglyTypedResourceBuilder.
+    // Этот класс создан System.Resources.Tools.StronglyTypedResourceBuilder.
     // Чтобы добавить или удалить член, измените файл .ResX и перезапустите ResGen
     // с параметром /str или перестройте свой VS-проект.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
