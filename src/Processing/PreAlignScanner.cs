@@ -138,7 +138,7 @@ namespace XlDiffLib.Processing
 			for (int i = 1; i <= count; i++)
 			{
 				WinDiff.LineVal leftCell = null;
-				WinDiff.LineVal rigthCell = null;
+				WinDiff.LineVal rightCell = null;
 				if (leftVal != null && i <= leftCount)
 				{
 					// The cell index goes in the hash slot; these CellData serve only for
@@ -149,19 +149,19 @@ namespace XlDiffLib.Processing
 				if (rightVal != null && i <= rightCount)
 				{
 					CellData cdRight = new CellData(rightVal.LineNr, i);
-					rigthCell = new WinDiff.LineVal(i, cdRight);
+					rightCell = new WinDiff.LineVal(i, cdRight);
 				}
-				if (leftCell != null && rigthCell != null)
+				if (leftCell != null && rightCell != null)
 				{
-					WritePair(leftCell, rigthCell, DiffResultSpanStatus.NoChange, i, count);
+					WritePair(leftCell, rightCell, DiffResultSpanStatus.NoChange, i, count);
 				}
 				else if (leftCell != null)
 				{
 					WritePair(leftCell, null, DiffResultSpanStatus.DeleteSource, i, count);
 				}
-				else if (rigthCell != null)
+				else if (rightCell != null)
 				{
-					WritePair(null, rigthCell, DiffResultSpanStatus.AddDestination, i, count);
+					WritePair(null, rightCell, DiffResultSpanStatus.AddDestination, i, count);
 				}
 			}
 		}

@@ -143,13 +143,13 @@ namespace XlDiffLib.Reporting
         {
             if (this.SyncSelections)
             {
-                object owner = true;
-                object XLColumnA1= true;
+                object rowAbsolute = true;
+                object columnAbsolute = true;
                 object external = false;
                 // The address is built with absolute row and column in A1 style, relative to A1,
                 // so the same address selects the same cells in the other sheet.
                 object relativeTo = range.get_Range("A1","A1");
-                string address = range.get_Address(ref owner, ref XLColumnA1, XlReferenceStyle.xlA1, ref external, ref relativeTo);
+                string address = range.get_Address(ref rowAbsolute, ref columnAbsolute, XlReferenceStyle.xlA1, ref external, ref relativeTo);
                 axSpreadsheet.get_Range(address).Select();
             }
         }
@@ -207,22 +207,22 @@ namespace XlDiffLib.Reporting
             // Both panes are written at the same report position, so matching cells stay on the
             // same row and column.
             Microsoft.Office.Interop.Owc11.Range range = left ? axSpreadsheet1.ActiveSheet.Cells : axSpreadsheet2.ActiveSheet.Cells;
-            Microsoft.Office.Interop.Owc11.Range range2 = (Microsoft.Office.Interop.Owc11.Range)((_Range)range)[pos.row, pos.column ]; 
-            this.CopyCellFormat(cellInfo.cell, range2);
+            Microsoft.Office.Interop.Owc11.Range reportCell = (Microsoft.Office.Interop.Owc11.Range)((_Range)range)[pos.row, pos.column ]; 
+            this.CopyCellFormat(cellInfo.cell, reportCell);
             // The value is written after the format copy and the highlight after both, so a
             // highlight setting wins over the copied format.
-            range2.Value2 = text;
+            reportCell.Value2 = text;
 
             switch (spanStatus)
             {
                 case DiffResultSpanStatus.Replace:
-                    ModifyCell(range2, taskOptions.ReportOpt.replacedCellMd);
+                    ModifyCell(reportCell, taskOptions.ReportOpt.replacedCellMd);
                     break;
                 case DiffResultSpanStatus.DeleteSource:
-                    ModifyCell(range2, taskOptions.ReportOpt.deletedCellMd);
+                    ModifyCell(reportCell, taskOptions.ReportOpt.deletedCellMd);
                     break;
                 case DiffResultSpanStatus.AddDestination:
-                    ModifyCell(range2, taskOptions.ReportOpt.insertedCellMd);
+                    ModifyCell(reportCell, taskOptions.ReportOpt.insertedCellMd);
                     break;
             }
 
@@ -425,11 +425,11 @@ namespace XlDiffLib.Reporting
 
         private void StripSheet(AxSpreadsheet axSpreadsheet)
         {
-            object owner = true;
-            object XLColumnA1 = true;
+            object rowAbsolute = true;
+            object columnAbsolute = true;
             object external = false;
             object relativeTo = axSpreadsheet.ActiveSheet.UsedRange.get_Range("A1", "A1");
-            string address = axSpreadsheet.ActiveSheet.UsedRange.get_Address(ref owner, ref XLColumnA1, XlReferenceStyle.xlA1, ref external, ref relativeTo);
+            string address = axSpreadsheet.ActiveSheet.UsedRange.get_Address(ref rowAbsolute, ref columnAbsolute, XlReferenceStyle.xlA1, ref external, ref relativeTo);
             // The visible area is limited to the used range, so neither pane shows empty grid
             // beyond the written cells.
             axSpreadsheet.ActiveWindow.ViewableRange = address;
@@ -473,8 +473,8 @@ namespace XlDiffLib.Reporting
         {
             try
             {
-                CellLocation firstLocation = (CellLocation) this.diffsInRows.GetKey(this.diffsInRows.Count - 1);
-                SelectPair(firstLocation);
+                CellLocation lastLocation = (CellLocation) this.diffsInRows.GetKey(this.diffsInRows.Count - 1);
+                SelectPair(lastLocation);
             }
             catch
             {

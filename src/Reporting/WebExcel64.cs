@@ -211,10 +211,10 @@ namespace XlDiffLib.Reporting
                 try
                 {
                     // The same rule applies to row height: zero is not copied.
-                    double sourceColumnheight = (double)source.RowHeight;
+                    double sourceRowHeight = (double)source.RowHeight;
                     
-                    if (sourceColumnheight > 0)
-                        dest.RowHeight = sourceColumnheight;
+                    if (sourceRowHeight > 0)
+                        dest.RowHeight = sourceRowHeight;
                 }
                 catch { }
 
@@ -268,7 +268,7 @@ namespace XlDiffLib.Reporting
 
                 #endregion
 
-                #region NumberFormat
+                #region NumberFormatLocal
 
                 // Applied after NumberFormat, so the locale form wins when both succeed.
                 try

@@ -205,17 +205,17 @@ namespace XlDiffLib.TaskSettings
       if (strColor == null || strColor.Length != 7)
         return Color.Empty;
 
-      string T1 = strColor.Substring(1, 2);
-      string T2 = strColor.Substring(3, 2);
-      string T3 = strColor.Substring(5, 2);
+      string redHex = strColor.Substring(1, 2);
+      string greenHex = strColor.Substring(3, 2);
+      string blueHex = strColor.Substring(5, 2);
 
       int red= 0;
       int green=0;
       int blue=0;
 
-      try { red = int.Parse(T1, System.Globalization.NumberStyles.HexNumber) ;} catch {}
-      try { green = int.Parse(T2, System.Globalization.NumberStyles.HexNumber) ;} catch {}
-      try { blue = int.Parse(T3, System.Globalization.NumberStyles.HexNumber) ;} catch {}
+      try { red = int.Parse(redHex, System.Globalization.NumberStyles.HexNumber) ;} catch {}
+      try { green = int.Parse(greenHex, System.Globalization.NumberStyles.HexNumber) ;} catch {}
+      try { blue = int.Parse(blueHex, System.Globalization.NumberStyles.HexNumber) ;} catch {}
 
       return Color.FromArgb(red, green, blue);
     }

@@ -44,7 +44,7 @@ namespace XlDiffLib.TaskWizard
             }
             else
             {
-                DrawModifycations(pe);
+                DrawModifications(pe);
             }
 
             base.OnPaint(pe);
@@ -58,7 +58,7 @@ namespace XlDiffLib.TaskWizard
             TextRenderer.DrawText(pe.Graphics, NotModifyText, SystemFonts.DefaultFont, ClientRectangle, SystemColors.GrayText);
         }
 
-        private void DrawModifycations(PaintEventArgs pe)
+        private void DrawModifications(PaintEventArgs pe)
         {
             // The fill is inset by half the border weight, truncated: weight 3 gives an inset of 1
             // on each side.

@@ -97,7 +97,7 @@ namespace XlDiffLib.TaskWizard
 
         private void tabPage4_Enter(object sender, EventArgs e)
         {
-            // Pairs are only needed when alignment does not target everything; otherwise this page
+            // Pairs are only needed when rows or columns are aligned; otherwise this page
             // is skipped as soon as it is entered.
             if (taskOptions.AlOptions.Target == 
                 XlDiffTypes.TaskSettings.AlignOptions.AlignTarget.None)

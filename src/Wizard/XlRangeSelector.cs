@@ -397,26 +397,26 @@ namespace XlDiffLib.Wizard
                 // The reference style is stored with the range so that an R1C1 address is not
                 // later read as A1, or the other way round.
                 RangeRefStyle = InstData.ExcelApp.ReferenceStyle;
-                Excel.Range XlRange =
+                Excel.Range SelectedRange =
                     (Excel.Range)res;
                 // Clips the selection to the sheet's used range so that whole-column or whole-row
                 // picks shrink to real data. Intersect returns null when the two do not overlap;
                 // then the raw selection is kept and no notice is shown.
-                Excel.Range UsedRange =
-                    Intersect(XlRange, XlRange.Worksheet.UsedRange);
+                Excel.Range ClippedRange =
+                    Intersect(SelectedRange, SelectedRange.Worksheet.UsedRange);
                 bool DecreaseRange = false;
 
-                if (UsedRange == null)
-                    UsedRange = XlRange;
+                if (ClippedRange == null)
+                    ClippedRange = SelectedRange;
                 else
-                    DecreaseRange = UsedRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing) !=
-                        XlRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing);
-                sr.Sheet = UsedRange.Worksheet.Name;
+                    DecreaseRange = ClippedRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing) !=
+                        SelectedRange.get_Address(true, true, RangeRefStyle, Type.Missing, Type.Missing);
+                sr.Sheet = ClippedRange.Worksheet.Name;
                 // Only the first area is kept. A multi-area selection such as "A1:B2,D4" is
                 // reduced to its first block. Both row and column are absolute ($A$1), in the
                 // reference style Excel uses at that moment.
                 sr.Range =
-                    UsedRange.Areas[1].get_Address(true, true,
+                    ClippedRange.Areas[1].get_Address(true, true,
                     RangeRefStyle, Type.Missing, Type.Missing);
 
                 if (DecreaseRange)
@@ -466,9 +466,9 @@ namespace XlDiffLib.Wizard
             {
                 if ((ActiveWorkbook != null) && (ActiveWorkbook.Book != null))
                 {
-                    Excel.Worksheet XlSheet =
+                    Excel.Worksheet Sheet =
                         (Excel.Worksheet)ActiveWorkbook.Book.Worksheets[WorkbookSheet];
-                    Excel.Range UsedRange = XlSheet.UsedRange;
+                    Excel.Range UsedRange = Sheet.UsedRange;
 
                     if (UsedRange != null)
                     {
