@@ -168,13 +168,9 @@ namespace XlDiffLib.Processing
 
 		private int GetCellsCount(bool left)
 		{
-			int cellsCount = 0;
-
 			Excel.Range range = left ? leftRange : rightRange;
 			bool byColumns = taskOptions.AlOptions.Target == AlignOptions.AlignTarget.Columns;
-			cellsCount = byColumns ? range.Rows.Count : range.Columns.Count;
-
-			return cellsCount;
+			return byColumns ? range.Rows.Count : range.Columns.Count;
 		}
 
 		/// <summary>
@@ -333,10 +329,7 @@ namespace XlDiffLib.Processing
 
 			// Sheet is looked up by name; an unknown name makes the COM call throw.
 			Excel.Worksheet sheet = (Excel.Worksheet)book.Worksheets[sheetName];
-			Excel.Range range = null;
-			range = sheet.get_Range(address, missing);
-
-			return range;
+			return sheet.get_Range(address, missing);
 		}
 		#endregion
 

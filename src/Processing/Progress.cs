@@ -258,9 +258,7 @@ namespace XlDiffLib.Processing
             var range = left ? taskOptions.LeftRange : taskOptions.RightRange;
             var book = left ? InstData.ActiveLeftWorkbook.Book : InstData.ActiveRightWorkbook.Book;
 
-            string printable_name = String.Format("[{0}]{1}!{2}", book.Name, range.Sheet, range.Range);
-
-            return printable_name;
+            return String.Format("[{0}]{1}!{2}", book.Name, range.Sheet, range.Range);
         }
 
 		private void cancel_Click(object sender, System.EventArgs e)

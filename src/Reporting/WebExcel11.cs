@@ -207,7 +207,7 @@ namespace XlDiffLib.Reporting
             // Both panes are written at the same report position, so matching cells stay on the
             // same row and column.
             Microsoft.Office.Interop.Owc11.Range range = left ? axSpreadsheet1.ActiveSheet.Cells : axSpreadsheet2.ActiveSheet.Cells;
-            Microsoft.Office.Interop.Owc11.Range reportCell = (Microsoft.Office.Interop.Owc11.Range)((_Range)range)[pos.row, pos.column ]; 
+            Microsoft.Office.Interop.Owc11.Range reportCell = (Microsoft.Office.Interop.Owc11.Range)range[pos.row, pos.column]; 
             this.CopyCellFormat(cellInfo.cell, reportCell);
             // The value is written after the format copy and the highlight after both, so a
             // highlight setting wins over the copied format.
@@ -304,9 +304,7 @@ namespace XlDiffLib.Reporting
             {
                 // The underline value is moved between the two libraries' enums by its number, so
                 // this relies on both enums using the same values.
-                int x = (int)source.Font.Underline;
-                Microsoft.Office.Interop.Owc11.XlUnderlineStyle undStyle = (Microsoft.Office.Interop.Owc11.XlUnderlineStyle)x;
-                dest.Font.Underline = undStyle;
+                dest.Font.Underline = (Microsoft.Office.Interop.Owc11.XlUnderlineStyle)(int)source.Font.Underline;
             }
             catch
             {
@@ -603,11 +601,11 @@ namespace XlDiffLib.Reporting
         {
             if (left)
             {
-                ((_Range)(axSpreadsheet1.ActiveSheet.Cells[loc.row, loc.column] as Microsoft.Office.Interop.Owc11.Range)).Select();
+                (axSpreadsheet1.ActiveSheet.Cells[loc.row, loc.column] as Microsoft.Office.Interop.Owc11.Range).Select();
             }
             else
             {
-                ((_Range)(axSpreadsheet2.ActiveSheet.Cells[loc.row, loc.column] as Microsoft.Office.Interop.Owc11.Range)).Select();
+                (axSpreadsheet2.ActiveSheet.Cells[loc.row, loc.column] as Microsoft.Office.Interop.Owc11.Range).Select();
             }
         }
 
@@ -632,7 +630,7 @@ namespace XlDiffLib.Reporting
             // Cell data is only sent when each pane has exactly one cell selected; any other case
             // reports Multiple with no data.
             if (axSpreadsheet1.Selection != null && axSpreadsheet2.Selection != null &&
-                ((_Range)axSpreadsheet1.Selection).Count == 1 && ((_Range)axSpreadsheet2.Selection).Count == 1)
+                axSpreadsheet1.Selection.Count == 1 && axSpreadsheet2.Selection.Count == 1)
             {
                 CompareCells.CellData leftData = GetReportCellData(axSpreadsheet1);
                 CompareCells.CellData rightData = GetReportCellData(axSpreadsheet2);
@@ -663,12 +661,12 @@ namespace XlDiffLib.Reporting
             try
             {
                 Microsoft.Office.Interop.Owc11.Range range = axSpreadsheet.Selection;
-                data.text = (string)((_Range)range).Text;
-                data.fontFamily = (string)((_Range)range).Font.Name;
-                data.fontSize = (int)((_Range)range).Font.Size;
-                data.bold = (bool)((_Range)range).Font.Bold;
-                data.italic = (bool)((_Range)range).Font.Italic;
-                XlUnderlineStyle undStyle = (XlUnderlineStyle)((_Range)range).Font.Underline;
+                data.text = (string)range.Text;
+                data.fontFamily = (string)range.Font.Name;
+                data.fontSize = (int)range.Font.Size;
+                data.bold = (bool)range.Font.Bold;
+                data.italic = (bool)range.Font.Italic;
+                XlUnderlineStyle undStyle = (XlUnderlineStyle)range.Font.Underline;
                 data.underline = undStyle != XlUnderlineStyle.xlUnderlineStyleNone;
             }
             catch
@@ -725,8 +723,7 @@ namespace XlDiffLib.Reporting
                     // cancelled. Both values must stay equal or Copy stops working.
                     if(!(command is int && (int)command == 0x3EA))
                     {
-                        bool cancel = true;
-                        e.cancel.Value = cancel;
+                        e.cancel.Value = true;
                     }
                 }
             

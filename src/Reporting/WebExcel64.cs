@@ -130,9 +130,7 @@ namespace XlDiffLib.Reporting
                         // BGR integer Excel expects, 255 for that red. A bad color string throws
                         // and the copied fill stays.
                         System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(mdf.bgColor);
-                        object oleColor = System.Drawing.ColorTranslator.ToOle(color);
-
-                        cell.Interior.Color = oleColor;
+                        cell.Interior.Color = System.Drawing.ColorTranslator.ToOle(color);
                     }
                     catch (Exception exc)
                     {

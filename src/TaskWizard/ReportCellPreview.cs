@@ -66,8 +66,7 @@ namespace XlDiffLib.TaskWizard
 
             if (cellModify.modifyBgColor)
             {
-                Color c = cellModify.BgColor;
-                SolidBrush brush = new SolidBrush(c);
+                                SolidBrush brush = new SolidBrush(cellModify.BgColor);
                 pe.Graphics.FillRectangle(brush,
                     Rectangle.Inflate(ClientRectangle, -(int)(weight / 2.0f), 
                     -(int)(weight / 2.0f))); 

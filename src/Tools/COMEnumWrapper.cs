@@ -157,8 +157,7 @@ namespace XlDiffLib.Tools
         /// </summary>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            IEnumerable EnumObject = (IEnumerable)ComObject;
-            return EnumObject.GetEnumerator();
+            return ((IEnumerable)ComObject).GetEnumerator();
         }
     }
 }

@@ -342,7 +342,7 @@ namespace XlDiffLib.Wizard
 			Workbook book = left? InstData.ActiveLeftWorkbook.Book : InstData.ActiveRightWorkbook.Book;
 			
 			lst.ClearSingleItems();
-			lst.RefStyle = (alOptions.Target == AlignOptions.AlignTarget.Columns)? Microsoft.Office.Interop.Excel.XlReferenceStyle.xlR1C1 : lst.RefStyle = range.RangeRefStyle;
+			lst.RefStyle = (alOptions.Target == AlignOptions.AlignTarget.Columns)? Microsoft.Office.Interop.Excel.XlReferenceStyle.xlR1C1 : range.RangeRefStyle;
 
 			_Worksheet w = (_Worksheet)book.Worksheets[range.Sheet];
 			// An R1C1 address is converted to A1 below before it is passed to the worksheet Range
