@@ -66,7 +66,7 @@ namespace XlDiffLib.TaskWizard
 
             if (cellModify.modifyBgColor)
             {
-                                SolidBrush brush = new SolidBrush(cellModify.BgColor);
+                SolidBrush brush = new SolidBrush(cellModify.BgColor);
                 pe.Graphics.FillRectangle(brush,
                     Rectangle.Inflate(ClientRectangle, -(int)(weight / 2.0f), 
                     -(int)(weight / 2.0f))); 
